@@ -1,0 +1,231 @@
+using System;
+using MODI;
+using System.Drawing;
+using BRARANIX.Log;
+
+namespace BRARANIX.ORC
+{
+    public class ORCManager
+    {
+        public ORCManager() { }
+        object obj = new object();
+
+        public IDocument IDobj=null;
+        private static ORCManager objInstance = null;
+
+        public string sVar1 = "";
+        public static ORCManager getInstance()
+        {
+            if (objInstance == null)
+                objInstance = new ORCManager();
+            return objInstance;
+        }
+        public void Reset()
+        {
+            sVar1 = "";
+            if (IDobj != null)
+            {
+                IDobj.Close(false);
+                IDobj = null;
+            }
+        }
+
+        public string bReadOCRByMODI(string csFilePath)
+        {
+            //创建图像操作对象
+            IDocument IDobj = null;
+            ILayout ILayoutObj = null;
+            IImage IImageObj = null;
+            IWords IWordsObj = null;
+            IWord IWordObj = null;
+            String showString = "";
+
+            IDobj = new Document();
+
+            //添加图像文件到IDocument对象
+            IDobj.Create(csFilePath);
+            //对图像进行识别
+            IDobj.OCR((MiLANGUAGES)2061, true, true);
+            Int64 countObj = 0;
+            int pageObj = 0;
+            countObj = IDobj.Images.Count;
+            IImageObj = (IImage)IDobj.Images[pageObj];
+            ILayoutObj = IImageObj.Layout;
+            Int64 allObj = 0;
+            allObj = ILayoutObj.NumWords;
+
+            IWordsObj = ILayoutObj.Words;
+            allObj = IWordsObj.Count;
+
+            //遍历图像中所有单词
+            for (int j = 0; j < allObj; j++)
+            {
+                IWordObj = (IWord)IWordsObj[j];
+                String sVar = IWordObj.Text.ToString();
+                showString += sVar;
+                showString += " ";
+            }
+
+            IImageObj = null;
+            ILayoutObj = null;
+            IWordsObj = null;
+            IWordObj = null;
+            IDobj=null;
+
+            return showString;
+        }
+
+        public Point bReadOCRByMODIAXCtrl2(string csFilePath,string searchText)
+        {
+            string searhText = "";
+            
+            //创建图像操作对象
+            ILayout ILayoutObj = null;
+            IImage IImageObj = null;
+            IWords IWordsObj = null;
+            IWord IWordObj = null;
+            IMiRects IMiRectsObj = null ;
+            IMiRect IMiRectObj = null;
+            string showString = "";
+
+            Int64 ItemTop = 0;
+            Int64 ItemLeft = 0;
+            Int64 ItemBottom = 0;
+            Int64 ItemRight = 0;
+
+            Int64 UnitTop = 0;
+            Int64 UnitLeft = 0;
+            Int64 UnitBottom = 0;
+            Int64 UnitRight = 0;
+            Int64 IconX = 0;
+            Int64 IconY = 0;
+            
+            Point result = Point.Empty;
+            try
+            {
+                //如果IDobj对象没发生过改变
+                if (!(IDobj == null || !csFilePath.Equals(sVar1)))
+                {
+                    //则没必要重新创建IDocument对象
+                }
+                else
+                {
+                    IDobj = new Document();
+
+                    try
+                    {
+                        //添加图像文件到IDocument对象
+                        IDobj.Create(csFilePath);
+                        //对图像进行识别
+                        IDobj.OCR(MiLANGUAGES.miLANG_CHINESE_SIMPLIFIED, true, true);
+                        sVar1 = csFilePath;
+                    }
+                    catch (Exception e)
+                    {
+                        LogService.Write(e.ToString());
+                        IDobj.Close(false);
+                        IDobj = null;
+
+                        return result;
+                    }
+                }
+                
+                Int64 countObj = 0;
+                int pageObj = 0;
+                countObj = IDobj.Images.Count;
+                for (pageObj = 0; pageObj < countObj; pageObj++)
+                {
+                    IImageObj = (IImage)IDobj.Images[pageObj];
+                    ILayoutObj = IImageObj.Layout;
+                    Int64 allObj = 0;
+                    allObj = ILayoutObj.NumWords;
+                    IWordsObj = ILayoutObj.Words;
+                    allObj = IWordsObj.Count;
+                    //遍历图像中所有单词
+                    for (int j = 0; j < allObj; j++)
+                    {
+                        
+                        IWordObj = (IWord)IWordsObj[j];
+ 
+                        string strIWordObj = IWordObj.Text.ToString();
+                        string sVar =strIWordObj;
+                        
+                        
+                        int isFind = searchText.IndexOf(sVar);
+                        if (isFind != -1)
+                        {
+                            
+                            if (isFind == 0)
+                            {
+                                searhText = "";
+                                showString = "";
+                                
+                                //获取坐标
+                                IMiRectsObj = IWordObj.Rects;
+                                Int64 c = Int64.MinValue;
+                                c = IMiRectsObj.Count;
+                                if (c > 0)
+                                {
+                                    IMiRectObj = (IMiRect)IMiRectsObj[0];
+                                    ItemTop = IMiRectObj.Top;
+                                    ItemLeft = IMiRectObj.Left;
+                                    ItemBottom = IMiRectObj.Bottom;
+                                    ItemRight = IMiRectObj.Right;
+                                }
+
+                                showString += sVar;
+                            }
+                            else
+                            {
+                                
+                                if (showString == "")
+                                    continue;
+
+                                showString += sVar;
+                            }
+
+                            if (showString.Equals(searchText))
+                            {
+                                //提取单词的编辑状态
+
+                                IMiRectsObj = IWordObj.Rects;
+                                Int64 c = Int64.MinValue;
+                                c = IMiRectsObj.Count;
+                                if (c > 0)
+                                {
+                                    IMiRectObj = (IMiRect)IMiRectsObj[0];
+                                    UnitTop = IMiRectObj.Top;
+                                    UnitLeft = IMiRectObj.Left;
+                                    UnitBottom = IMiRectObj.Bottom;
+                                    UnitRight = IMiRectObj.Right;
+                                    IconX = (ItemLeft + UnitRight) / 2;
+                                    IconY = (ItemTop + UnitBottom) / 2;
+                                }
+                                result.X = (int)IconX;
+                                result.Y = (int)IconY;
+                                break;
+                            }
+                        }
+                    }
+
+
+                    IWordObj = null;
+                    //优化资源耗费
+                    IWordsObj = null;
+                    ILayoutObj = null;
+                    IImageObj = null;
+                }
+                ILayoutObj = null;
+                IImageObj = null;
+                IWordsObj = null;
+                IWordObj = null;
+            }
+            catch (InvalidCastException ex)
+            {
+                throw ex;
+            }
+
+            return result;
+        }
+    }
+}

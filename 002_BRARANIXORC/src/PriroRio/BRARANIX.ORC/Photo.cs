@@ -1,0 +1,155 @@
+using System;
+using MODI;
+using System.Drawing;
+using BRARANIX.ObjectSpy;
+using System.Threading;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+namespace BRARANIX.ORC
+{
+    public class Photo
+    {
+        #region Field
+        private const int WM_LBUTTONDOWN = 0x0201;
+        private const int WM_LBUTTONUP = 0x0202;
+
+        int num = 5;
+        object obj = new object();
+        private Point ptStart = Point.Empty;
+        private Point ptEnd = Point.Empty;
+        private bool m_isMouseUp = false;
+        Spy spy = new Spy();
+        string imgPath = "";
+        string imgName = "";
+        private Point result = Point.Empty;
+        AutoResetEvent[] autoResetEvents = new AutoResetEvent[]{ new AutoResetEvent(false)};
+
+        private Rectangle bounds = Screen.GetBounds(Screen.GetBounds(Point.Empty));
+        #endregion
+
+        #region Constructors
+        public Photo() { }
+        #endregion
+        private static Photo objInstance = null;
+
+        #region Method
+        public static Photo getInstance()
+        {
+            if (objInstance == null)
+                objInstance = new Photo();
+            return objInstance;
+        }
+        public string GetText(string path)
+        {
+            imgPath = path;
+            spy.Hook();
+            spy.ObjectCaptured += new Spy.ObjectCapturedEevntHandler(ObjectSpy_ObjectCaptured);
+            return "";
+        }
+
+        public Point SearchText(string text)
+        {
+            return SearchText(text, Util.INIT_PATH);
+        }
+
+        public Point SearchText(string text, string imgPath)
+        {
+            string tifPath = imgPath + (imgName != string.Empty ? imgName : Util.INIT_IMGNAME);
+
+            object[] searchParams = new object[]{
+                0,
+                tifPath,
+                text
+            };
+            SearchEachText(searchParams);
+            return result;
+        }
+        private void SearchEachText(object obj)
+        {
+            object[] objParams = (object[])obj;
+
+            int nIndex = (int)objParams[0];
+
+            string tifPath = (string)objParams[1];
+            string text = (string)objParams[2];
+
+            Point tmpResult = ORCManager.getInstance().bReadOCRByMODIAXCtrl2(tifPath, text);
+            result = tmpResult;
+        }
+
+        void ObjectSpy_ObjectCaptured(int nCode, Point Point)
+        {
+            if (nCode == WM_LBUTTONDOWN)
+            {
+                ptStart = Point;
+                m_isMouseUp = false;
+            }
+
+            if (nCode == WM_LBUTTONUP)
+            {
+                if (!m_isMouseUp)
+                {
+                    int newPtStartX = Math.Min(ptStart.X, Point.X);
+                    int newPtStartY = Math.Min(ptStart.Y, Point.Y);
+                    int newPtEndX = Math.Max(ptStart.X, Point.X);
+                    int newPtEndY = Math.Max(ptStart.Y, Point.Y);
+
+                    ptStart = new Point(newPtStartX, newPtStartY);
+                    ptEnd = new Point(newPtEndX, newPtEndY);
+
+                    OnSpyFinished();
+                }
+                m_isMouseUp = true;
+                spy.Unhook();
+            }
+        }
+
+        public void OnSpyFinished()
+        {
+            Point m_ptStart = ptStart;
+            Point m_ptEnd = ptEnd;
+
+            int selHeight = Math.Abs(m_ptEnd.Y - m_ptStart.Y);
+            int locY = Math.Min(m_ptStart.Y, m_ptEnd.Y);
+            int locY1 = Math.Max(m_ptStart.Y, m_ptEnd.Y);
+
+            Rectangle selrectangle = new Rectangle(0, locY, bounds.Width, selHeight);
+
+            if (!(selrectangle.Width <= 0 || selrectangle.Height <= 0))
+            {
+                string imgName = "_.tif";
+                string imgPath1 = imgPath + imgName;
+
+                CaptureImage(selrectangle.Location, Point.Empty, selrectangle, imgPath1);
+            }
+
+        }
+        
+        public void CaptureImage() {
+            CaptureImage(Util.INIT_PATH, Util.INIT_IMGNAME);
+        }
+        public void CaptureImage(string imgPath, string imgName) {
+            if (imgPath == "")
+                imgPath = Util.INIT_PATH;
+            if (imgName == "")
+                imgName = Util.INIT_IMGNAME;
+            this.imgName = imgName;
+            string imgSavePath = imgPath + imgName;
+
+            CaptureImage(Point.Empty, Point.Empty, bounds, imgSavePath);
+
+        }
+        private void CaptureImage(Point SourcePoint, Point DestinationPoint, Rectangle SelectionRectangle, string FilePath)
+        {
+            using (Bitmap temp = new Bitmap(SelectionRectangle.Width, SelectionRectangle.Height))
+            {
+                using (var g = Graphics.FromImage(temp))
+                    g.CopyFromScreen(SourcePoint, DestinationPoint, SelectionRectangle.Size);
+
+                temp.Save(FilePath, ImageFormat.Tiff);
+            }
+        }
+        #endregion
+    }
+}
