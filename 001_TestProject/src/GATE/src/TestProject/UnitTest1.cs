@@ -32,11 +32,20 @@ namespace TestProject
         public void TestMethod1()
         {
             XmlDocument DefDoc = new XmlDocument();
-            DefDoc.Load("D:\\Projects\\Alldaytest2\\GATE\\XML\\ObjectDefinition.xml");
+            DefDoc.Load("XML/ObjectDefinition.xml");
             XmlDocument TmpDoc = new XmlDocument();
-            TmpDoc.Load("D:\\Projects\\Alldaytest2\\GATE\\XML\\Template.xml");
+            TmpDoc.Load("XML/Template.xml");
             XmlDocument OutputDoc = BRARANIX.Plugins.Performance.Script.Translator.getInstance().ObjDefinitionToXml(DefDoc.OuterXml, TmpDoc.OuterXml);
-            OutputDoc.Save("D:\\Projects\\Alldaytest2\\GATE\\XML\\1.xml");
+            OutputDoc.Save("XML/1.xml");
+
+            XmlDocument SavedDoc = new XmlDocument();
+            SavedDoc.Load("XML/1.xml");
+            string expected = "", actual = "";
+            foreach (XmlElement obj in DefDoc.SelectNodes("/Screen/Object"))
+                expected += obj.GetAttribute("name") + "|" + obj.GetAttribute("type") + "|" + obj.GetAttribute("text") + ";";
+            foreach (XmlElement step in SavedDoc.SelectNodes("/Script/Step"))
+                actual += step.GetAttribute("object") + "|" + step.GetAttribute("type") + "|" + step.GetAttribute("text") + ";";
+            Assert.AreEqual(expected, actual);
         }
     }
 }
