@@ -1,6 +1,7 @@
 using System;
 using MODI;
 using System.Drawing;
+using System.IO;
 using BRARANIX.Log;
 
 namespace BRARANIX.ORC
@@ -104,7 +105,7 @@ namespace BRARANIX.ORC
             try
             {
                 //如果IDobj对象没发生过改变
-                if (!(IDobj == null || !csFilePath.Equals(sVar1)))
+                if (!(IDobj == null || !(csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks).Equals(sVar1)))
                 {
                     //则没必要重新创建IDocument对象
                 }
@@ -118,7 +119,7 @@ namespace BRARANIX.ORC
                         IDobj.Create(csFilePath);
                         //对图像进行识别
                         IDobj.OCR(MiLANGUAGES.miLANG_CHINESE_SIMPLIFIED, true, true);
-                        sVar1 = csFilePath;
+                        sVar1 = csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks;
                     }
                     catch (Exception e)
                     {
@@ -206,6 +207,8 @@ namespace BRARANIX.ORC
                                 break;
                             }
                         }
+                        else
+                            showString = "";
                     }
 
 

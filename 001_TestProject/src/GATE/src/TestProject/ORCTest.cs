@@ -42,6 +42,7 @@ namespace TestProject
                 Assert.AreEqual(bounds.X + TextRenderer.MeasureText("Order Submit", label.Font).Width / 2, point.X, 15);
                 Assert.AreEqual(bounds.Y + bounds.Height / 2, point.Y, 10);
                 Assert.AreEqual(Point.Empty, Photo.getInstance().SearchText("Nowhere", dir));
+                Assert.AreEqual(Point.Empty, Photo.getInstance().SearchText("OrderQuickly", dir));
             }
         }
 
@@ -58,7 +59,7 @@ namespace TestProject
         }
 
         [TestMethod]
-        public void ReadOCRByMODIReadsEveryWordAndResetDropsTheCache()
+        public void ReadOCRByMODIReadsEveryWordAndReadsANewCaptureAgain()
         {
             string path = dir + "words.tif";
             using (ShowText("Alpha Beta Gamma"))
@@ -68,9 +69,8 @@ namespace TestProject
 
             using (ShowText("Delta"))
                 Photo.getInstance().CaptureImage(dir, "words.tif");
-            Assert.AreEqual(Point.Empty, ORCManager.getInstance().bReadOCRByMODIAXCtrl2(path, "Delta"));
-            ORCManager.getInstance().Reset();
             Assert.AreNotEqual(Point.Empty, ORCManager.getInstance().bReadOCRByMODIAXCtrl2(path, "Delta"));
+            Assert.AreEqual(Point.Empty, ORCManager.getInstance().bReadOCRByMODIAXCtrl2(path, "Beta"));
         }
 
         [TestMethod]
