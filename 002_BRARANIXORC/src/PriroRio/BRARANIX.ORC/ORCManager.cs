@@ -104,8 +104,9 @@ namespace BRARANIX.ORC
             Point result = Point.Empty;
             try
             {
+                string sFileKey = csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks;
                 //如果IDobj对象没发生过改变
-                if (!(IDobj == null || !(csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks).Equals(sVar1)))
+                if (!(IDobj == null || !sFileKey.Equals(sVar1)))
                 {
                     //则没必要重新创建IDocument对象
                 }
@@ -119,7 +120,7 @@ namespace BRARANIX.ORC
                         IDobj.Create(csFilePath);
                         //对图像进行识别
                         IDobj.OCR(MiLANGUAGES.miLANG_CHINESE_SIMPLIFIED, true, true);
-                        sVar1 = csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks;
+                        sVar1 = sFileKey;
                     }
                     catch (Exception e)
                     {
