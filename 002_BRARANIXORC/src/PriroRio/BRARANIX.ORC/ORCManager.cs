@@ -14,7 +14,7 @@ namespace BRARANIX.ORC
         public IDocument IDobj=null;
         private static ORCManager objInstance = null;
 
-        public string sVar1 = "";
+        public string sOCRFileKey = "";
         public static ORCManager getInstance()
         {
             if (objInstance == null)
@@ -23,7 +23,7 @@ namespace BRARANIX.ORC
         }
         public void Reset()
         {
-            sVar1 = "";
+            sOCRFileKey = "";
             if (IDobj != null)
             {
                 IDobj.Close(false);
@@ -62,8 +62,8 @@ namespace BRARANIX.ORC
             for (int j = 0; j < allObj; j++)
             {
                 IWordObj = (IWord)IWordsObj[j];
-                String sVar = IWordObj.Text.ToString();
-                showString += sVar;
+                String sWord = IWordObj.Text;
+                showString += sWord;
                 showString += " ";
             }
 
@@ -78,8 +78,6 @@ namespace BRARANIX.ORC
 
         public Point bReadOCRByMODIAXCtrl2(string csFilePath,string searchText)
         {
-            string searhText = "";
-            
             //创建图像操作对象
             ILayout ILayoutObj = null;
             IImage IImageObj = null;
@@ -106,7 +104,7 @@ namespace BRARANIX.ORC
             {
                 string sFileKey = csFilePath + File.GetLastWriteTimeUtc(csFilePath).Ticks;
                 //如果IDobj对象没发生过改变
-                if (!(IDobj == null || !sFileKey.Equals(sVar1)))
+                if (!(IDobj == null || !sFileKey.Equals(sOCRFileKey)))
                 {
                     //则没必要重新创建IDocument对象
                 }
@@ -120,7 +118,7 @@ namespace BRARANIX.ORC
                         IDobj.Create(csFilePath);
                         //对图像进行识别
                         IDobj.OCR(MiLANGUAGES.miLANG_CHINESE_SIMPLIFIED, true, true);
-                        sVar1 = sFileKey;
+                        sOCRFileKey = sFileKey;
                     }
                     catch (Exception e)
                     {
@@ -149,23 +147,20 @@ namespace BRARANIX.ORC
                         
                         IWordObj = (IWord)IWordsObj[j];
  
-                        string strIWordObj = IWordObj.Text.ToString();
-                        string sVar =strIWordObj;
+                        string sWord = IWordObj.Text;
                         
                         
-                        int isFind = searchText.IndexOf(sVar);
+                        int isFind = searchText.IndexOf(sWord);
                         if (isFind != -1)
                         {
                             
                             if (isFind == 0)
                             {
-                                searhText = "";
                                 showString = "";
                                 
                                 //获取坐标
                                 IMiRectsObj = IWordObj.Rects;
-                                Int64 c = Int64.MinValue;
-                                c = IMiRectsObj.Count;
+                                Int64 c = IMiRectsObj.Count;
                                 if (c > 0)
                                 {
                                     IMiRectObj = (IMiRect)IMiRectsObj[0];
@@ -175,7 +170,7 @@ namespace BRARANIX.ORC
                                     ItemRight = IMiRectObj.Right;
                                 }
 
-                                showString += sVar;
+                                showString += sWord;
                             }
                             else
                             {
@@ -183,7 +178,7 @@ namespace BRARANIX.ORC
                                 if (showString == "")
                                     continue;
 
-                                showString += sVar;
+                                showString += sWord;
                             }
 
                             if (showString.Equals(searchText))
@@ -191,8 +186,7 @@ namespace BRARANIX.ORC
                                 //提取单词的编辑状态
 
                                 IMiRectsObj = IWordObj.Rects;
-                                Int64 c = Int64.MinValue;
-                                c = IMiRectsObj.Count;
+                                Int64 c = IMiRectsObj.Count;
                                 if (c > 0)
                                 {
                                     IMiRectObj = (IMiRect)IMiRectsObj[0];
