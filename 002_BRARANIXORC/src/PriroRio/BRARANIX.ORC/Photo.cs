@@ -44,7 +44,7 @@ namespace BRARANIX.ORC
         {
             imgPath = path;
             spy.Hook();
-            spy.ObjectCaptured += new Spy.ObjectCapturedEevntHandler(ObjectSpy_ObjectCaptured);
+            spy.ObjectCaptured += new Spy.ObjectCapturedEventHandler(ObjectSpy_ObjectCaptured);
             return "";
         }
 
@@ -74,15 +74,14 @@ namespace BRARANIX.ORC
             string tifPath = (string)objParams[1];
             string text = (string)objParams[2];
 
-            Point tmpResult = ORCManager.getInstance().bReadOCRByMODIAXCtrl2(tifPath, text);
-            result = tmpResult;
+            result = ORCManager.getInstance().bReadOCRByMODIAXCtrl2(tifPath, text);
         }
 
-        void ObjectSpy_ObjectCaptured(int nCode, Point Point)
+        void ObjectSpy_ObjectCaptured(int nCode, Point point)
         {
             if (nCode == WM_LBUTTONDOWN)
             {
-                ptStart = Point;
+                ptStart = point;
                 m_isMouseUp = false;
             }
 
@@ -90,10 +89,10 @@ namespace BRARANIX.ORC
             {
                 if (!m_isMouseUp)
                 {
-                    int newPtStartX = Math.Min(ptStart.X, Point.X);
-                    int newPtStartY = Math.Min(ptStart.Y, Point.Y);
-                    int newPtEndX = Math.Max(ptStart.X, Point.X);
-                    int newPtEndY = Math.Max(ptStart.Y, Point.Y);
+                    int newPtStartX = Math.Min(ptStart.X, point.X);
+                    int newPtStartY = Math.Min(ptStart.Y, point.Y);
+                    int newPtEndX = Math.Max(ptStart.X, point.X);
+                    int newPtEndY = Math.Max(ptStart.Y, point.Y);
 
                     ptStart = new Point(newPtStartX, newPtStartY);
                     ptEnd = new Point(newPtEndX, newPtEndY);
@@ -107,21 +106,17 @@ namespace BRARANIX.ORC
 
         public void OnSpyFinished()
         {
-            Point m_ptStart = ptStart;
-            Point m_ptEnd = ptEnd;
-
-            int selHeight = Math.Abs(m_ptEnd.Y - m_ptStart.Y);
-            int locY = Math.Min(m_ptStart.Y, m_ptEnd.Y);
-            int locY1 = Math.Max(m_ptStart.Y, m_ptEnd.Y);
+            int selHeight = Math.Abs(ptEnd.Y - ptStart.Y);
+            int locY = Math.Min(ptStart.Y, ptEnd.Y);
 
             Rectangle selrectangle = new Rectangle(0, locY, bounds.Width, selHeight);
 
             if (!(selrectangle.Width <= 0 || selrectangle.Height <= 0))
             {
                 string imgName = "_.tif";
-                string imgPath1 = imgPath + imgName;
+                string imgSavePath = imgPath + imgName;
 
-                CaptureImage(selrectangle.Location, Point.Empty, selrectangle, imgPath1);
+                CaptureImage(selrectangle.Location, Point.Empty, selrectangle, imgSavePath);
             }
 
         }

@@ -12,8 +12,8 @@ namespace BRARANIX.ObjectSpy
         private const int WM_LBUTTONUP = 0x0202;
         private const uint Button1Mask = 0x100;
 
-        public delegate void ObjectCapturedEevntHandler(int nCode, Point point);
-        public event ObjectCapturedEevntHandler ObjectCaptured;
+        public delegate void ObjectCapturedEventHandler(int nCode, Point point);
+        public event ObjectCapturedEventHandler ObjectCaptured;
 
         private volatile bool hooked = false;
 
